@@ -88,7 +88,7 @@ public class Body : MonoBehaviour
                     label.isLabelVisible = true;
                 }
 
-                if (label != null && !RalvevelIT.Settings.me.showTags)
+                if (label != null && !PellaVex.Settings.me.showTags)
                 {
                     label.isLabelVisible = false;
                 }
@@ -190,7 +190,7 @@ public class Body : MonoBehaviour
         }
 
         // The showTags setting overrides every label decision made above.
-        if (label != null && !RalvevelIT.Settings.me.showTags)
+        if (label != null && !PellaVex.Settings.me.showTags)
         {
             label.isLabelVisible = false;
         }
@@ -541,6 +541,8 @@ public class Body : MonoBehaviour
 
     public virtual void Init()
     {
+        InitBodyData();
+
         gameObject.SetActive(true);
 
         objLodetail = transform.FindChild("lodetail");

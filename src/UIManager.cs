@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.Collections.Generic;
 using System.Reflection;
+using PellaVex;
 
 public class UIManager : MonoBehaviour {
 	// Private
@@ -192,6 +193,14 @@ public class UIManager : MonoBehaviour {
 		// Setup the extra Targets Menu template button
 		menuTargets.Init(me.pfbWideButton, 10, new Vector3(0, -65)); // should match pfbWideObj, which also includes all padding etc.
 
+		// Setup the options menu
+		menuOptions.Init(me.pfbWideButton, 5, new Vector3(0, -65));
+		menuOptions.AddButton(Language.Get("prefs"), "icnSettings", OnOptionsPrefsClicked, "prefs");
+		menuOptions.AddButton(Language.Get("infobox"), "icnEye", OnOptionsInfoBoxClicked, "infobox");
+		menuOptions.AddButton(Language.Get("orbits"), "icnOrbits", OnOptionsOrbitsClicked, "orbits");
+		menuOptions.AddButton(Language.Get("about"), "icnInfo", OnOptionsAboutClicked, "about");
+		menuOptions.AddButton(Language.Get("quit"), "icnQuit", OnOptionsQuitClicked, "quit");
+
 		// Activate info panel with default store for showing translatable content 
 		mnuInfo.me.gameObject.SetActive(true);
 
@@ -350,7 +359,7 @@ public class UIManager : MonoBehaviour {
 
 	// Called for every frame, updates the fps counter
 	private static void UpdateFPS() {
-		if (RalvevelIT.Settings.me.showFPS) {
+		if (Settings.me.showFPS) {
 			// Interval ended - update GUI text and start new interval
 			fpsTimeLeft -= Time.deltaTime;
 			// timeScale/deltaTime is the instantaneous FPS scaled by time speed. It is averaged
@@ -416,7 +425,7 @@ public class UIManager : MonoBehaviour {
 		}
 		// With no usable planet selection, or before the solar system is ready, the sun is used as
 		// the body.
-		if (body == null || body.mode != BodyMode.Planet || !SolarManager.isReady) {
+		if (body == null || body.mode != UIMode.Planets || !SolarManager.isReady) {
 			body = SolarManager.me.objSol;
 		}
 		
@@ -573,18 +582,18 @@ public class UIManager : MonoBehaviour {
 		string sharemsg = Language.Get("sharemsg");
 		MoreApps_App app = NativeAPI.moreApps.FindById(BundleInfo.bundleIdentifier.ToLower());
 		if (app != null) {
-			if (app.description.ContainsKey(RalvevelIT.Settings.me.language.ToLower())) {
+			if (app.description.ContainsKey(Settings.me.language.ToLower())) {
 				NativeAPI.LogDebug("ShareApp: Sharing moreapps description for " + BundleInfo.bundleIdentifier);
-				sharemsg = app.description[RalvevelIT.Settings.me.language.ToLower()];
+				sharemsg = app.description[Settings.me.language.ToLower()];
 			}
 		}
 		if (confirm) {
 			mnuMsg.Confirm(Language.Get("share"), Language.Get("sharerequest"), Language.Get("sharenow"), 
 			               ()=> {
-				NativeAPI.ShareApp("Share with your friends", source, sharemsg , RalvevelIT.Settings.me.language);
+				NativeAPI.ShareApp("Share with your friends", source, sharemsg , Settings.me.language);
 			}, Language.Get("later"), () => {}, false);
 		} else {
-			NativeAPI.ShareApp("Share with your friends", source, sharemsg , RalvevelIT.Settings.me.language);
+			NativeAPI.ShareApp("Share with your friends", source, sharemsg , Settings.me.language);
 		}
 	}
 	public static void GotoFAQ(string source) {
@@ -668,7 +677,7 @@ public class UIManager : MonoBehaviour {
 
 	// Setup the language fonts for the app based on the language setting
 	public static void SetLanguage() {
-		NativeAPI.LogDebug ("UIManager.SetLanguage: setting language " + RalvevelIT.Settings.me.language);
+		NativeAPI.LogDebug ("UIManager.SetLanguage: setting language " + Settings.me.language);
 		string font = Language.Get("languagefont");
 		// Fonts are matched by name prefix against the language's "languagefont" entry. No match
 		// gives null, and then the label translation below is skipped.

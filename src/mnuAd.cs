@@ -1,0 +1,9 @@
+public class mnuAd : CustomWindow
+{
+	public static mnuAd me;
+	
+	void Awake()
+	{
+		me = this;
+	}
+}
