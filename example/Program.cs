@@ -34,7 +34,7 @@ public static class Program
 		{
 			if (line.Trim().Length == 0) continue;
 			Command(line.Trim());
-			Frames(5);
+			Frames(10);
 		}
 		Engine.Quit();
 	}
@@ -129,7 +129,9 @@ public static class Program
 		Panel("pnlBlocker").AddComponent<pnlBlocker>();
 
 		mnuMain main = Window<mnuMain>("mnuMain", true);
-		main.btnMode = Wide("btnMode", main.gameObject, "lblPlanets").gameObject;
+		WidePopup modeButton = Wide("btnMode", main.gameObject, "lblPlanets");
+		main.btnMode = modeButton.gameObject;
+		main.labels.AddRange(new[] { modeButton.labelNormal.gameObject, modeButton.labelLowRes.gameObject });
 		PopupMenu mode = Control<dfPanel>("mnuMode", main.gameObject, 0, 70).gameObject.AddComponent<PopupMenu>();
 		main.mnuMode = uiManager.menuMode = mode;
 		main.btnPlanets = Wide("btnPlanets", mode.gameObject, "lblPlanets").gameObject;

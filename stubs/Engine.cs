@@ -78,6 +78,9 @@ namespace UnityEngine
 		{
 			T c = new T();
 			c.gameObject = this;
+			// As the engine's serialiser does, public string fields start empty rather than null.
+			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.FieldType == typeof(string) && f.GetValue(c) == null) f.SetValue(c, string.Empty);
 			components.Add(c);
 			if (c is Behaviour b && activeInHierarchy) Engine.Wake(b);
 			return c;
