@@ -355,7 +355,8 @@ public static class Program
 			.Where(c => c != null && Visible(c.gameObject) && c.RelativePosition.x < width).OrderByDescending(c => c.ZOrder);
 		foreach (dfControl window in windows) Print(window.gameObject, 0);
 		Console.WriteLine("mode: " + UIManager.mode);
-		Console.WriteLine("selected: " + (SolarManager.me.objSelected == null ? "none" : SolarManager.me.objSelected.name));
+		GameObject selected = SolarManager.me.objSelected;
+		Console.WriteLine("selected: " + (selected == null ? "none" : selected.name + " at " + selected.transform.position));
 		Console.WriteLine("date: " + SolarManager.simDate.ToString("yyyy-MM-dd HH:mm:ss") + " speed: " + SolarManager.simSpeed);
 		Console.WriteLine("labels: " + string.Join(", ", uiManager.labels.Where(l => l.gameObject.activeInHierarchy && (l.isLabelVisible || l.isIconVisible))
 			.Select(l => (l.isLabelVisible ? l.text : l.body.name) + (l.isIconVisible ? " (icon)" : ""))));
@@ -388,7 +389,8 @@ public static class Program
 		Type type = typeof(UIManager).Assembly.GetType(args[0].Substring(0, dot));
 		List<string> values = args.Skip(1).ToList();
 		MethodInfo method = type == null ? null : type.GetMethods(BindingFlags.Public | BindingFlags.Static)
-			.FirstOrDefault(m => m.Name == args[0].Substring(dot + 1) && m.GetParameters().Count(p => !typeof(Delegate).IsAssignableFrom(p.ParameterType) && !p.IsOptional) <= values.Count);
+			.FirstOrDefault(m => m.Name == args[0].Substring(dot + 1) && m.GetParameters().All(p => p.ParameterType.IsPrimitive || p.ParameterType.IsEnum || p.ParameterType == typeof(string) || typeof(Delegate).IsAssignableFrom(p.ParameterType))
+				&& m.GetParameters().Count(p => !typeof(Delegate).IsAssignableFrom(p.ParameterType) && !p.IsOptional) <= values.Count);
 		if (method == null)
 		{
 			Console.WriteLine("no method " + args[0]);
