@@ -93,7 +93,7 @@ public class SolarTests
 		Assert.Empty(Start.Window(screens[0], "mnuInfo"));
 		Assert.Empty(Start.Window(screens[0], "mnuTargets"));
 		Assert.Contains("mode: FreeFlight", screens[0]);
-		Assert.Matches("Io, Europa, Titan", screens[1]);
+		Assert.Contains("Titan, Iapetus", screens[1].Split('\n')[0]);
 		foreach (string back in new[] { screens[1], screens[2] })
 		{
 			Assert.Empty(Start.Window(back, "mnuSpaceshipControl"));
