@@ -305,10 +305,11 @@ public static class Program
 				EasyTouch.Swipe(new Gesture { deltaPosition = new Vector2(float.Parse(words[1]), float.Parse(words[2])) });
 				break;
 			case "key":
-				Input.Release(KeyCode.Escape);
+				if (rest == "escape") Input.Release(KeyCode.Escape);
+				else Console.WriteLine("unknown key: " + rest);
 				break;
 			case "wait":
-				Frames((int)(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) / Time.deltaTime));
+				Frames((int)Math.Round(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) / Time.deltaTime));
 				break;
 			case "screen": Screen(); break;
 			case "call": Call(rest); break;
