@@ -102,12 +102,20 @@ public class SolarManager : MonoBehaviour
 		}
 		Body body = obj.GetComponentInParent<Body>();
 		if(body == null) return;
-		
-		me.objSelected = body.gameObject;
-		OrbitCam.me.camDstObject = body.gameObject;
-		OrbitCam.me.zoom = showAll ? bodies.Max(b => b.distance) * 1.2f : body.zoomTarget;
+		Select(body.gameObject, showAll ? bodies.Max(b => b.distance) * 1.2f : body.zoomTarget, body.mode);
+	}
+	
+	/// <summary>
+	/// Selects the object, sends the camera to it at that zoom, sets the mode (which rebuilds the menus) and
+	/// updates the info text.
+	/// </summary>
+	public static void Select(GameObject obj, float zoom, UIMode mode)
+	{
+		me.objSelected = obj;
+		OrbitCam.me.camDstObject = obj;
+		OrbitCam.me.zoom = zoom;
 		ShowPrimaryBodyOrbitRings(true);
-		UIManager.mode = body.mode;
+		UIManager.mode = mode;
 		mnuInfo.UpdateText();
 	}
 	

@@ -28,12 +28,6 @@ public static class SpacecraftManager
 	public static void NavigateTo(string id)
 	{
 		Spacecraft craft = spacecraft.Find(c => c.name == id);
-		if(craft == null) return;
-		
-		SolarManager.me.objSelected = craft.gameObject;
-		OrbitCam.me.camDstObject = craft.gameObject;
-		OrbitCam.me.zoom = craft.zoom;
-		UIManager.mode = UIMode.Spacecraft;
-		mnuInfo.UpdateText();
+		if(craft != null) SolarManager.Select(craft.gameObject, craft.zoom, UIMode.Spacecraft);
 	}
 }
