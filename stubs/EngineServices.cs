@@ -101,20 +101,21 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (values == null)
-				{
-					values = new Dictionary<string, string>();
-					if (IsSaved)
-					{
-						foreach (string line in File.ReadAllLines(file))
-						{
-							int i = line.IndexOf('=');
-							if (i > 0) values[line.Substring(0, i)] = line.Substring(i + 1);
-						}
-					}
-				}
+				if (values == null) values = IsSaved ? ReadPairs(file) : new Dictionary<string, string>();
 				return values;
 			}
+		}
+
+		/// <summary>The "key=value" lines of a file; also the format of the localisation stand-in's files.</summary>
+		internal static Dictionary<string, string> ReadPairs(string path)
+		{
+			Dictionary<string, string> pairs = new Dictionary<string, string>();
+			foreach (string line in File.ReadAllLines(path))
+			{
+				int i = line.IndexOf('=');
+				if (i > 0) pairs[line.Substring(0, i)] = line.Substring(i + 1);
+			}
+			return pairs;
 		}
 
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }

@@ -20,14 +20,8 @@ public static class Language
 
 	public static void SwitchLanguage(string code)
 	{
-		entries = new Dictionary<string, string>();
 		string file = Path.Combine(Folder, code.ToUpper() + ".txt");
-		if (!File.Exists(file)) return;
-		foreach (string line in File.ReadAllLines(file))
-		{
-			int i = line.IndexOf('=');
-			if (i > 0) entries[line.Substring(0, i)] = line.Substring(i + 1);
-		}
+		entries = File.Exists(file) ? UnityEngine.PlayerPrefs.ReadPairs(file) : new Dictionary<string, string>();
 	}
 
 	public static bool Has(string key) { return entries.ContainsKey(key); }
