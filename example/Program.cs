@@ -344,6 +344,12 @@ public static class Program
 			Console.WriteLine("no visible control " + name);
 			return;
 		}
+		dfPanel blocker = pnlBlocker.me.GetComponent<dfPanel>();
+		if (blocker.gameObject.activeSelf && (WindowOf(control.gameObject) == null ? -1 : WindowOf(control.gameObject).ZOrder) < blocker.ZOrder)
+		{
+			Console.WriteLine(name + " is under the blocker");
+			control = blocker;
+		}
 		dfInputManager.ControlUnderMouse = control;
 		EasyTouch.TouchDown(new Gesture());
 		foreach (Component c in control.GetComponents()) Engine.Call(c, "OnClick");

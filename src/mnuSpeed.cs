@@ -40,7 +40,11 @@ public class mnuSpeed : CustomWindow
 	
 	public void OnButtonClick(StandardButton sender)
 	{
-		SolarManager.simSpeed = (SimSpeed)Enum.Parse(typeof(SimSpeed), sender.id);
+		SimSpeed speed;
+		if(Enum.TryParse(sender.id, out speed))
+		{
+			SolarManager.simSpeed = speed;
+		}
 	}
 	
 	void Update()

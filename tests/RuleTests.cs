@@ -128,9 +128,9 @@ public class FullVersionTests
 		try
 		{
 			Program.Run(new Script { steps = new Func<string>[] {
-				() => "wait 2",
+				() => "wait 2", () => "click EN",
 				() => { NativeAPI.me.versionType = NativeAPIVersionType.Full; return "call UIManager.UpdateUnlocks"; },
-				() => "click btnSpeed", () => "screen", () => "click btnMode", () => "click btnSpacecraft", () => "screen" } });
+				() => "click btnSpeed", () => "click btnCalendar", () => "screen", () => "click btnMode", () => "click btnSpacecraft", () => "screen" } });
 		}
 		finally
 		{
@@ -138,6 +138,7 @@ public class FullVersionTests
 		}
 		string text = output.ToString();
 		Assert.DoesNotContain("ad: interstitial", text);
+		Assert.DoesNotContain("Exception", text);
 		Assert.Contains("  btnCalendar", Start.Window(text.Substring(0, text.IndexOf("labels:")), "mnuSpeed"));
 		Assert.Contains("  pnlDate", Start.Window(text.Substring(0, text.IndexOf("labels:")), "mnuSpeed"));
 		Assert.DoesNotContain("  btnUnlock", Start.Window(text, "mnuControl"));

@@ -39,7 +39,7 @@ public class WindowTests
 	public void MessageBoxesShowButtonsCallBackAndRestoreBlocker()
 	{
 		string output = Start.Run("wait 2; call mnuMsg.YesNoCancel Title Text Y N C; call mnuMsg.Info Other Box OK; screen; click btnYNCNo; "
-			+ "call mnuMsg.Confirm Sure? Really Yes No; key escape; call mnuMsg.Busy Wait Working; screen");
+			+ "call mnuMsg.Confirm Sure? Really Yes No; key escape; call mnuMsg.Busy Wait Working; click mars; screen");
 		string[] box = Start.Window(output.Substring(0, output.IndexOf("mode:")), "mnuMsg");
 		Assert.Equal(new[] { "mnuMsg", "  lblTitle: Title", "  lblText: Text", "  btnYNCYes", "    lblYes: Y", "  btnYNCNo", "    lblNo: N", "  btnYNCCancel", "    lblCancel: C" }, box);
 		Assert.Contains("callback: onNoClicked", output);
@@ -48,6 +48,7 @@ public class WindowTests
 		string last = output.Substring(output.LastIndexOf("callback"));
 		Assert.Equal(new[] { "mnuMsg", "  lblTitle: Wait", "  lblText: Working" }, Start.Window(last, "mnuMsg"));
 		Assert.True(last.IndexOf("pnlBlocker") < last.IndexOf("mnuLanguage"));
+		Assert.Contains("selected: earth", last);
 	}
 
 	[Fact]
