@@ -327,25 +327,26 @@ public static class Program
 		return g.activeInHierarchy;
 	}
 
-	// The window of a control: its top control under the UI root.
-	static dfControl WindowOf(GameObject g)
+	// The ZOrder of a control's window (its top control under the UI root), -1 outside a window.
+	static int WindowZOrder(GameObject g)
 	{
 		Transform t = g.transform;
 		while (t.parent != null && t.parent.gameObject != ui) t = t.parent;
-		return t.GetComponent<dfControl>();
+		dfControl window = t.GetComponent<dfControl>();
+		return window == null ? -1 : window.ZOrder;
 	}
 
 	static void Click(string name)
 	{
 		dfControl control = Engine.All().Where(g => g.name == name && Visible(g) && g.GetComponent<dfControl>() != null)
-			.OrderByDescending(g => WindowOf(g) == null ? -1 : WindowOf(g).ZOrder).Select(g => g.GetComponent<dfControl>()).FirstOrDefault();
+			.OrderByDescending(WindowZOrder).Select(g => g.GetComponent<dfControl>()).FirstOrDefault();
 		if (control == null)
 		{
 			Console.WriteLine("no visible control " + name);
 			return;
 		}
 		dfPanel blocker = pnlBlocker.me.GetComponent<dfPanel>();
-		if (blocker.gameObject.activeSelf && (WindowOf(control.gameObject) == null ? -1 : WindowOf(control.gameObject).ZOrder) < blocker.ZOrder)
+		if (blocker.gameObject.activeSelf && WindowZOrder(control.gameObject) < blocker.ZOrder)
 		{
 			Console.WriteLine(name + " is under the blocker");
 			control = blocker;
