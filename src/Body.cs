@@ -795,13 +795,11 @@ public class Body : MonoBehaviour
 
             orbitPoints[i2 + 1] = oldPos;
 
-            // Because of else-if, a sample that sets a new minimum is not checked against the
-            // maximum; the first sample only sets the minimum.
             if (calcDist < orbitMinDist)
             {
                 orbitMinDist = calcDist;
             }
-            else if (calcDist > orbitMaxDist)
+            if (calcDist > orbitMaxDist)
             {
                 orbitMaxDist = calcDist;
             }

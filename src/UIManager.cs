@@ -443,7 +443,7 @@ public class UIManager : MonoBehaviour {
 			}
 		} else if (body.type == BodyType.Moon) {
 			// Start at parent level
-			me.menuTargets.AddButton(body.objParent.caption, body.objParent.icon, new Action<StandardButton>(OnPlanetClicked), body.objParent.name);
+			me.menuTargets.AddButton(Language.Get(body.objParent.caption.ToLower().Replace(" ", string.Empty)), body.objParent.icon, new Action<StandardButton>(OnPlanetClicked), body.objParent.name);
 			foreach(Body b in body.objParent.objChildren) {
 				me.menuTargets.AddButton(Language.Get(b.caption.ToLower().Replace(" ", string.Empty)), b.icon, new Action<StandardButton>(OnPlanetClicked), b.name);
 			}
@@ -505,7 +505,7 @@ public class UIManager : MonoBehaviour {
 			// Toggle mode
 			isModeToggle = !isModeToggle;
 		} else {
-			me.menuTargets.AddButton(body.caption, body.icon, new Action<StandardButton>(OnPlanetClicked), body.name);
+			me.menuTargets.AddButton(Language.Get(body.caption.ToLower().Replace(" ", string.Empty)), body.icon, new Action<StandardButton>(OnPlanetClicked), body.name);
 			foreach(Body b in body.objChildren) {
 				me.menuTargets.AddButton(Language.Get(b.caption.ToLower().Replace(" ", string.Empty)), b.icon, new Action<StandardButton>(OnPlanetClicked), b.name);
 			}

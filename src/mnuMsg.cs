@@ -213,7 +213,8 @@ public class mnuMsg : CustomWindow
 	
 	public void Update()
 	{
-		if(Input.GetKeyUp(KeyCode.Escape))
+		// Escape does what the close button does, and only while that button is shown.
+		if(Input.GetKeyUp(KeyCode.Escape) && btnClose.activeSelf)
 		{
 			if(pnlBlocker.me.GetComponent<dfPanel>().ZOrder < me.GetComponent<dfPanel>().ZOrder)
 			{

@@ -39,12 +39,12 @@ public class WindowTests
 	public void MessageBoxesShowButtonsCallBackAndRestoreBlocker()
 	{
 		string output = Start.Run("wait 2; call mnuMsg.YesNoCancel Title Text Y N C; call mnuMsg.Info Other Box OK; screen; click btnYNCNo; "
-			+ "call mnuMsg.Confirm Sure? Really Yes No; key escape; call mnuMsg.Busy Wait Working; click mars; screen");
+			+ "call mnuMsg.Confirm Sure? Really Yes No; key escape; click btnNo; call mnuMsg.Busy Wait Working; click mars; screen");
 		string[] box = Start.Window(output.Substring(0, output.IndexOf("mode:")), "mnuMsg");
 		Assert.Equal(new[] { "mnuMsg", "  lblTitle: Title", "  lblText: Text", "  btnYNCYes", "    lblYes: Y", "  btnYNCNo", "    lblNo: N", "  btnYNCCancel", "    lblCancel: C" }, box);
 		Assert.Contains("callback: onNoClicked", output);
 		Assert.DoesNotContain("callback: onYesClicked", output);
-		// Escape closed the confirmation; the busy box then shows no buttons, with the blocker under it and above the picker.
+		// Escape leaves the confirmation, which has no close button, open until No is clicked; the busy box then shows no buttons, with the blocker under it and above the picker.
 		string last = output.Substring(output.LastIndexOf("callback"));
 		Assert.Equal(new[] { "mnuMsg", "  lblTitle: Wait", "  lblText: Working" }, Start.Window(last, "mnuMsg"));
 		Assert.True(last.IndexOf("pnlBlocker") < last.IndexOf("mnuLanguage"));
